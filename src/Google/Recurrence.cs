@@ -1,0 +1,344 @@
+using System;
+using System.Collections.Generic;
+using Interop = Microsoft.Office.Interop.Outlook;
+
+namespace gCalendarSync.Google {
+    /// <summary>
+    /// Converts between the online calendar's RRULE lines and the desktop client's recurrence
+    /// fields.
+    /// </summary>
+    public class Recurrence : RecurrenceBase {
+        private static DateTime baseDate = new DateTime(1601, 1, 1);
+        private Eventex _parrent = null;
+        public override Interop.OlRecurrenceType RecurrenceType { get; set; }
+        public override Interop.OlDaysOfWeek DayOfWeekMask { get; set; }
+        public override int Interval { get; set; }
+        public override int Instance { get; set; }
+        public override DateTime PatternStartDate { get; set; }
+        /// <summary>
+        /// An end date and an occurrence count are mutually exclusive. Setting one clears the
+        /// other, with MinValue meaning no end date and 0 meaning no count.
+        /// </summary>
+        private DateTime _PatternEndDate;
+        public override DateTime PatternEndDate
+        {
+            get {
+                return this._PatternEndDate;
+            }
+            set {
+                this._PatternEndDate = value;
+                if (this.PatternEndDate != DateTime.MinValue)
+                {
+                    this._Occurrences = 0;
+                }
+            }
+        }
+
+        private int _Occurrences;
+        public override int Occurrences {
+            get {
+                return this._Occurrences;
+            }
+            set {
+                this._Occurrences = value;
+                if (value != 0)
+                {
+                    this.PatternEndDate = DateTime.MinValue;
+                }
+            }
+        }
+        public override bool NoEndDate { get; set; }
+
+        public Recurrence(Eventex parrent, IList<string> targets) {
+            this._parrent = parrent;
+            this.Exceptions = new RecurrenceExceptions();
+            
+            if (targets == null) {
+                return;
+            }
+
+            foreach (string target in targets) {
+                string[] arrs1 = target.Split(new char[] { ':' });
+                // Lines other than RRULE, such as EXDATE, are ignored. If more than one RRULE line
+                // is present, the later one overwrites the earlier fields.
+                if (arrs1[0] == "RRULE") {
+                    // 共通の初期設定
+                    this.PatternStartDate = DateTime.Parse(parrent.StartTime.ToString("yyyy/MM/dd"));
+
+                    this.Interval = 1;
+                    this.NoEndDate = true;
+                    foreach (string s1 in arrs1[1].Split(new char[] { ';' })) {
+                        string[] arrs2 = s1.Split(new char[] { '=' });
+                        switch (arrs2[0]) {
+                            case "FREQ":
+                                switch (arrs2[1]) {
+                                    case "DAILY":
+                                        this.RecurrenceType = Interop.OlRecurrenceType.olRecursDaily;
+                                        break;
+                                    case "WEEKLY":
+                                        this.RecurrenceType = Interop.OlRecurrenceType.olRecursWeekly;
+                                        break;
+                                    case "MONTHLY":
+                                        this.RecurrenceType = Interop.OlRecurrenceType.olRecursMonthly;
+                                        break;
+                                    case "YEARLY":
+                                        this.RecurrenceType = Interop.OlRecurrenceType.olRecursYearly;
+                                        break;
+                                    default:
+                                        throw new ApplicationException("Unkown FREQ Data " + arrs2[1]);
+                                }
+                                break;
+                            case "BYDAY":
+                                this.DayOfWeekMask = 0;
+
+                                // Monthlyの場合はOutlook側はNthにしなくてはならない
+                                if (this.RecurrenceType == Interop.OlRecurrenceType.olRecursMonthly) {
+                                    this.RecurrenceType = Interop.OlRecurrenceType.olRecursMonthNth;
+                                }
+
+                                foreach (string subjects in arrs2[1].Split(new char[] { ',' })) {
+                                    var subject = subjects;
+                                    if (this.RecurrenceType == Interop.OlRecurrenceType.olRecursMonthNth) {
+                                        // For monthly-by-weekday, the prefix is the ordinal. For
+                                        // example, "2TU" gives Instance 2, and "-1FR" gives -1.
+                                        // Every listed day overwrites Instance, so the last one
+                                        // wins.
+                                        this.Instance = int.Parse(subjects.Substring(0, subjects.Length - 2));
+                                        subject = subjects.Substring(subjects.Length - 2);
+                                    }
+
+                                    switch (subject) {
+                                        case "MO":
+                                            this.DayOfWeekMask |= Interop.OlDaysOfWeek.olMonday;
+                                            break;
+                                        case "TU":
+                                            this.DayOfWeekMask |= Interop.OlDaysOfWeek.olTuesday;
+                                            break;
+                                        case "WE":
+                                            this.DayOfWeekMask |= Interop.OlDaysOfWeek.olWednesday;
+                                            break;
+                                        case "TH":
+                                            this.DayOfWeekMask |= Interop.OlDaysOfWeek.olThursday;
+                                            break;
+                                        case "FR":
+                                            this.DayOfWeekMask |= Interop.OlDaysOfWeek.olFriday;
+                                            break;
+                                        case "SA":
+                                            this.DayOfWeekMask |= Interop.OlDaysOfWeek.olSaturday;
+                                            break;
+                                        case "SU":
+                                            this.DayOfWeekMask |= Interop.OlDaysOfWeek.olSunday;
+                                            break;
+                                        default:
+                                            throw new ApplicationException("Unkown BYDAY Data " + subjects);
+                                    }
+                                }
+                                break;
+                            case "INTERVAL":
+                                this.Interval = int.Parse(arrs2[1]);
+                                break;
+                            case "COUNT":
+                                this.Occurrences = int.Parse(arrs2[1]);
+                                this.NoEndDate = false;
+                                break;
+                            case "UNTIL":
+                                try
+                                {
+                                    this.PatternEndDate = DateTime.Parse(ICalParser.ParseDateTime(arrs2[1]));
+                                    this.NoEndDate = false;
+                                }
+                                catch (Exception e)
+                                {
+                                    throw new ApplicationException(
+                                        string.Format("Data was data[0]={0}, data[1]={1}"
+                                        , arrs2[0], arrs2[1]), e);
+                                }
+                                // Unrecognised keys such as WKST or BYMONTHDAY are silently
+                                // ignored.
+                                break;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Outlookの設定を覚えさせる
+        /// </summary>
+        /// <param name="target"></param>
+        public override void Read(RecurrenceBase target)
+        {
+            base.Read(target);
+
+            // When the source has an end, the count is cleared first and the end date is copied.
+            // Occurrences from the source are never copied here.
+            if (!target.NoEndDate)
+            {
+                this.Occurrences = 0;
+                this.PatternEndDate = target.PatternEndDate;
+            }
+            this.NoEndDate = target.NoEndDate;
+        }
+
+        /// <summary>
+        /// 設定が同じか
+        /// </summary>
+        /// <param name="target"></param>
+        /// <returns></returns>
+        public override bool IsSame(RecurrenceBase target)
+        {
+            // For bounded rules, the base comparison is extended with a count or end-date check,
+            // depending on which one this side holds.
+            var result = base.IsSame(target);
+            if (result)
+            {
+                if (this.NoEndDate)
+                {
+                    // 無期限は同じ
+                    return result;
+                }
+                else
+                {
+                    if (this.Occurrences != 0)
+                    {
+                        return (this.Occurrences == target.Occurrences);
+                    }
+                    else
+                    {
+                        if (DateTime.MinValue != this.PatternEndDate)
+                        {
+                            return (this.PatternEndDate == target.PatternEndDate);
+                        }
+                        else
+                        {
+                            // Reaching this means a rule is marked as bounded but has neither a
+                            // count nor an end date.
+                            throw new ApplicationException("NoEndDate is unkown.");
+                        }
+                    }
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// GoogleCalendarが持つ繰り返しオプションを作る
+        /// </summary>
+        /// <returns></returns>
+        public string GetString()
+        {
+            var outs = new List<string>();
+
+            // もろもろ取得
+            string out1 = "FREQ=";
+            switch (this.RecurrenceType)
+            {
+                case Interop.OlRecurrenceType.olRecursDaily:
+                    out1 += "DAILY";
+                    break;
+                case Interop.OlRecurrenceType.olRecursWeekly:
+                    out1 += "WEEKLY";
+                    break;
+                // Nth and plain variants map to the same FREQ. They differ only through the BYDAY
+                // prefix written below.
+                case Interop.OlRecurrenceType.olRecursMonthNth:
+                    out1 += "MONTHLY";
+                    break;
+                case Interop.OlRecurrenceType.olRecursMonthly:
+                    out1 += "MONTHLY";
+                    break;
+                case Interop.OlRecurrenceType.olRecursYearNth:
+                    out1 += "YEARLY";
+                    break;
+                case Interop.OlRecurrenceType.olRecursYearly:
+                    out1 += "YEARLY";
+                    break;
+                default:
+                    throw new ApplicationException("Unkown RecurrenceType" + RecurrenceType);
+            }
+            outs.Add(out1);
+
+            // 曜日と第何の設定。
+            if (this.DayOfWeekMask != 0)
+            {
+                out1 = "BYDAY=";
+                var subjects = new List<string>();
+                // Each enum flag is tested one at a time, so days come out in enum order, not in
+                // the order they were read in.
+                foreach (Interop.OlDaysOfWeek val in Enum.GetValues(typeof(Interop.OlDaysOfWeek)))
+                {
+                    if ((this.DayOfWeekMask & val) == val)
+                    {
+                        string subject = string.Empty;
+                        switch (val)
+                        {
+                            case Interop.OlDaysOfWeek.olMonday:
+                                subject = "MO";
+                                break;
+                            case Interop.OlDaysOfWeek.olTuesday:
+                                subject = "TU";
+                                break;
+                            case Interop.OlDaysOfWeek.olWednesday:
+                                subject = "WE";
+                                break;
+                            case Interop.OlDaysOfWeek.olThursday:
+                                subject = "TH";
+                                break;
+                            case Interop.OlDaysOfWeek.olFriday:
+                                subject = "FR";
+                                break;
+                            case Interop.OlDaysOfWeek.olSaturday:
+                                subject = "SA";
+                                break;
+                            case Interop.OlDaysOfWeek.olSunday:
+                                subject = "SU";
+                                break;
+                            default:
+                                throw new ApplicationException("Unkown DayOfWeekMask Data " + this.DayOfWeekMask);
+                        }
+
+                        // 第何とくっつける
+                        if (this.RecurrenceType == Interop.OlRecurrenceType.olRecursMonthNth)
+                        {
+                            // Produces, for example, "2TU" for the second Tuesday.
+                            subject = this.Instance + subject;
+                        }
+
+                        subjects.Add(subject);
+                    }
+                }
+                out1 += string.Join(",", subjects);
+                outs.Add(out1);
+            }
+
+            // Interval
+            if (this.Interval > 1)
+            {
+                out1 = "INTERVAL=" + this.Interval;
+                outs.Add(out1);
+            }
+
+            // 無制限じゃない場合
+            if (!this.NoEndDate)
+            {
+                // 指定回数
+                if (this.Occurrences != 0)
+                {
+                    out1 = "COUNT=" + this.Occurrences;
+                    outs.Add(out1);
+                }
+                else {
+                    if (DateTime.MinValue != this.PatternEndDate)
+                    {
+                        // The end is written as a date with no time part. For example, a
+                        // 2024-03-15 end gives UNTIL=20240315.
+                        out1 = "UNTIL=" + this.PatternEndDate.ToString("yyyyMMdd");
+                        outs.Add(out1);
+                    }
+                }
+            }
+
+            return "RRULE:" + string.Join(";", outs);
+        }
+    }
+}

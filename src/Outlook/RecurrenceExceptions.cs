@@ -1,0 +1,39 @@
+using LibGoogleTool;
+using Microsoft.Office.Interop.Outlook;
+using System;
+using System.Runtime.InteropServices;
+using Interop = Microsoft.Office.Interop.Outlook;
+
+namespace gCalendarSync.Outlook
+{
+    /// <summary>
+    /// Snapshot of a recurring item's exception list. Each entry is copied into the base list at
+    /// construction, and the COM collection is held only so Dispose can release it.
+    /// </summary>
+    public class RecurrenceExceptions : RecurrenceExceptionsBase, IDisposable
+    {
+        private Interop.Exceptions _item = null;
+
+        public RecurrenceExceptions(Interop.Exceptions item)
+        {
+            this._item = item;
+            if (item != null)
+            {
+                foreach (Interop.Exception exception in item)
+                {
+                    base.Add(new RecurrenceException(exception));
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            // Releasing sets the field to null, so a second Dispose does nothing.
+            if (this._item != null)
+            {
+                Marshal.ReleaseComObject(this._item);
+                this._item = null;
+            }
+        }
+    }
+}
