@@ -138,9 +138,9 @@ namespace Microsoft.Office.Interop.Outlook
             var p = i.pattern;
             return new XElement("item",
                 i.owner == null ? new XAttribute("id", i.EntryID) : null,
-                new XAttribute("subject", i.Subject ?? ""),
-                new XAttribute("body", i.Body ?? ""),
-                new XAttribute("location", i.Location ?? ""),
+                i.Subject == null ? null : new XAttribute("subject", i.Subject),
+                i.Body == null ? null : new XAttribute("body", i.Body),
+                i.Location == null ? null : new XAttribute("location", i.Location),
                 new XAttribute("start", Text(i.Start)),
                 new XAttribute("end", Text(i.End)),
                 new XAttribute("allDay", i.AllDayEvent),
