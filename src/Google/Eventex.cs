@@ -218,9 +218,9 @@ namespace gCalendarSync.Google
                 }
                 item.Recurrence.Add(line);
 
-                // Every stored occurrence override is deleted so the exceptions below can be
-                // written again from scratch.
-                var list = Google.Service.Events.List(cal.Id).Execute().Items.Where(a => (a.RecurringEventId == this.EntryID));
+                // Every stored occurrence override of an existing event is deleted so the
+                // exceptions below can be written again from scratch; a new event has none.
+                var list = Google.Service.Events.List(cal.Id).Execute().Items.Where(a => (!isNewItem && a.RecurringEventId == this.EntryID));
                 foreach (var a in list)
                 {
                     Google.Service.Events.Delete(cal.Id, a.Id).Execute();

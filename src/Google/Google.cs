@@ -44,6 +44,7 @@ namespace gCalendarSync.Google
         private void authorizeSub(bool clearFlag)
         {
             UserCredential credential=null; ;
+            setProxy();
             // Repeats until sign-in succeeds or the user presses Cancel. Cancel shows the error
             // and rethrows, so Service stays unset.
             while (true)

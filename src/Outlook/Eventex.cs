@@ -50,7 +50,7 @@ namespace gCalendarSync.Outlook
 
 			if (item != null)
 			{
-				Marshal.ReleaseComObject(item);
+				if (Marshal.IsComObject(item)) Marshal.ReleaseComObject(item);
 				item = null;
 			}
 		}

@@ -24,7 +24,7 @@ namespace gCalendarSync.Outlook
             if (this.Exceptions != null) ((RecurrenceExceptions)Exceptions).Dispose();
             if (item != null)
             {
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(item); item = null;
+                if (Marshal.IsComObject(item)) Marshal.ReleaseComObject(item); item = null;
             }
         }
 

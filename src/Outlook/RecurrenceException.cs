@@ -38,7 +38,7 @@ namespace gCalendarSync.Outlook
 
             if (_item != null)
             {
-                Marshal.ReleaseComObject(_item);
+                if (Marshal.IsComObject(_item)) Marshal.ReleaseComObject(_item);
                 _item = null;
             }
         }

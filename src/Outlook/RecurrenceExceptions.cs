@@ -31,7 +31,7 @@ namespace gCalendarSync.Outlook
             // Releasing sets the field to null, so a second Dispose does nothing.
             if (this._item != null)
             {
-                Marshal.ReleaseComObject(this._item);
+                if (Marshal.IsComObject(this._item)) Marshal.ReleaseComObject(this._item);
                 this._item = null;
             }
         }
