@@ -131,10 +131,43 @@ namespace Microsoft.Office.Interop.Outlook
         public DateTime PatternStartDate { get; set; }
         public bool NoEndDate { get; set; }
 
+        /// <summary>Setting a count also sets the end date to the last occurrence's day, as Outlook does.</summary>
         public int Occurrences
         {
             get { return occurrences; }
-            set { occurrences = value; NoEndDate = false; }
+            set
+            {
+                occurrences = value;
+                NoEndDate = false;
+                var day = PatternStartDate.Date;
+                for (int found = 0; value > 0 && day.Year < 9000; day = day.AddDays(1))
+                {
+                    if (Occurs(day) && ++found == value) break;
+                }
+                patternEndDate = day;
+            }
+        }
+
+        /// <summary>Whether the pattern has an occurrence on that day.</summary>
+        private bool Occurs(DateTime day)
+        {
+            var start = PatternStartDate.Date;
+            var interval = Math.Max(Interval, 1);
+            var months = (day.Year - start.Year) * 12 + day.Month - start.Month;
+            var onDay = (DayOfWeekMask & (OlDaysOfWeek)(1 << (int)day.DayOfWeek)) != 0;
+            var nth = Instance < 0 || Instance == 5 ? day.AddDays(7).Month != day.Month : (day.Day - 1) / 7 + 1 == Instance;
+            switch (RecurrenceType)
+            {
+                case OlRecurrenceType.olRecursDaily:
+                    return (day - start).Days % interval == 0;
+                case OlRecurrenceType.olRecursWeekly:
+                    return ((day - start).Days + (int)start.DayOfWeek) / 7 % interval == 0 && onDay;
+                case OlRecurrenceType.olRecursMonthly:
+                case OlRecurrenceType.olRecursYearly:
+                    return months % interval == 0 && day.Day == start.Day;
+                default:
+                    return months % interval == 0 && onDay && nth;
+            }
         }
 
         public DateTime PatternEndDate
