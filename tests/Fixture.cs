@@ -23,6 +23,7 @@ namespace gCalendarSync.Tests
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Home);
             Environment.SetEnvironmentVariable("OUTLOOK_STUB_STORE", Path.Combine(Home, "store.xml"));
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Directory.CreateDirectory(Path.Combine(Home, "Desktop")).FullName);
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
