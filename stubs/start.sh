@@ -13,7 +13,9 @@ if [ ! -f "$exe" ] || [ ! -f "$server" ]; then
 fi
 pids=()
 trap 'kill "${pids[@]}" 2>/dev/null' EXIT
-mono "$server" $port & pids+=($!)
+state=${XDG_DATA_HOME:-$HOME/.local/share}/CalendarServer
+mkdir -p "$state"
+mono "$server" $port 1.0.0 "$state/calendars.json" & pids+=($!)
 until (exec 3<>/dev/tcp/localhost/$port) 2>/dev/null; do sleep 0.2; done
 
 # Sign-in stand-in: a token that never goes stale, for the user "user" of Google.Authorize.

@@ -3,7 +3,8 @@
 // the Calendar API v3 that the program makes (any bearer token is accepted). It also serves the
 // stand-in product site behind the program's url_ resources: /gCalendarSync/download/version.txt
 // holds the newest version, the other pages are plain text.
-// Usage: CalendarServer.exe [port (50080)] [newest version (1.0.0)]
+// With a state file it also keeps what it holds there, so a restart finds it again.
+// Usage: CalendarServer.exe [port (50080)] [newest version (1.0.0)] [state file]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,20 +22,31 @@ namespace CalendarServer
         private const string Primary = "user@example.com";
         private readonly HttpListener listener = new HttpListener();
         private readonly string version;
+        private readonly string stateFile;
         private readonly List<JObject> calendars = new List<JObject>();
         private readonly Dictionary<string, List<JObject>> events = new Dictionary<string, List<JObject>>();
-        private int nextId;
 
-        public CalendarServer(int port, string version)
+        public CalendarServer(int port, string version, string stateFile = null)
         {
             this.version = version;
+            this.stateFile = stateFile;
             listener.Prefixes.Add(string.Format("http://localhost:{0}/", port));
+            if (stateFile != null && File.Exists(stateFile))
+            {
+                foreach (JProperty calendar in JObject.Parse(File.ReadAllText(stateFile)).Properties())
+                {
+                    AddCalendar((JObject)calendar.Value["calendar"], calendar.Name);
+                    events[calendar.Name].AddRange(calendar.Value["events"].Cast<JObject>());
+                }
+                return;
+            }
             AddCalendar(new JObject { ["summary"] = Primary, ["timeZone"] = "UTC" }, Primary);
         }
 
         public static void Main(string[] args)
         {
-            var server = new CalendarServer(args.Length > 0 ? int.Parse(args[0]) : 50080, args.Length > 1 ? args[1] : "1.0.0");
+            var server = new CalendarServer(args.Length > 0 ? int.Parse(args[0]) : 50080, args.Length > 1 ? args[1] : "1.0.0",
+                args.Length > 2 ? args[2] : null);
             server.Start();
             Console.WriteLine("CalendarServer listening");
             System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
@@ -71,6 +83,11 @@ namespace CalendarServer
                 lock (calendars)
                 {
                     body = Handle(context.Request, out status);
+                    if (stateFile != null && context.Request.HttpMethod != "GET")
+                    {
+                        File.WriteAllText(stateFile, new JObject(calendars.Select(c => new JProperty((string)c["id"],
+                            new JObject { ["calendar"] = c, ["events"] = new JArray(events[(string)c["id"]]) }))).ToString());
+                    }
                 }
                 var bytes = Encoding.UTF8.GetBytes(body ?? "");
                 response.StatusCode = status;
@@ -146,7 +163,7 @@ namespace CalendarServer
                 if (method == "POST")
                 {
                     var item = ReadBody(request);
-                    item["id"] = item["id"] ?? string.Format("ev{0:D6}{1}", ++nextId, Guid.NewGuid().ToString("N").Substring(0, 8));
+                    item["id"] = item["id"] ?? Guid.NewGuid().ToString("N");
                     item["status"] = item["status"] ?? "confirmed";
                     list.Add(Touch(item));
                     return item.ToString();

@@ -30,10 +30,11 @@ namespace Microsoft.Office.Interop.Outlook
         private readonly Store store;
         internal NameSpace(Store store) { this.store = store; }
 
-        public Folders Folders { get { return store.Root.Folders; } }
+        public Folders Folders { get { store.Refresh(); return store.Root.Folders; } }
 
         public MAPIFolder GetDefaultFolder(OlDefaultFolders folderType)
         {
+            store.Refresh();
             return folderType == OlDefaultFolders.olFolderCalendar ? store.Calendar : store.DeletedItems;
         }
     }

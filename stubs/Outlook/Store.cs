@@ -15,10 +15,11 @@ namespace Microsoft.Office.Interop.Outlook
         private readonly string path;
         internal MAPIFolder Root, Calendar, DeletedItems;
 
+        private DateTime loaded;
+
         private Store(string path)
         {
             this.path = path;
-            Root = new Folder(this, null, "", OlItemType.olMailItem);
         }
 
         internal static string FilePath
@@ -33,21 +34,34 @@ namespace Microsoft.Office.Interop.Outlook
         internal static Store Load()
         {
             var store = new Store(FilePath);
-            if (!File.Exists(store.path))
-            {
-                var mailbox = store.AddFolder(store.Root, "Outlook", OlItemType.olMailItem);
-                store.Calendar = store.AddFolder(mailbox, "Calendar", OlItemType.olAppointmentItem);
-                store.DeletedItems = store.AddFolder(mailbox, "Deleted Items", OlItemType.olMailItem);
-                store.Save();
-                return store;
-            }
-            foreach (var e in XDocument.Load(store.path).Root.Elements("folder"))
-            {
-                store.ReadFolder(e, store.Root);
-            }
-            // Writes back the ids given to items that came without one.
-            store.Save();
+            store.Refresh();
             return store;
+        }
+
+        /// <summary>
+        /// Reads the file again when someone else has written it since, as Outlook shows what
+        /// was put into its store while it runs.
+        /// </summary>
+        internal void Refresh()
+        {
+            if (File.Exists(path) && File.GetLastWriteTimeUtc(path) == loaded) return;
+            Root = new Folder(this, null, "", OlItemType.olMailItem);
+            Calendar = DeletedItems = null;
+            if (!File.Exists(path))
+            {
+                var mailbox = AddFolder(Root, "Outlook", OlItemType.olMailItem);
+                Calendar = AddFolder(mailbox, "Calendar", OlItemType.olAppointmentItem);
+                DeletedItems = AddFolder(mailbox, "Deleted Items", OlItemType.olMailItem);
+            }
+            else
+            {
+                foreach (var e in XDocument.Load(path).Root.Elements("folder"))
+                {
+                    ReadFolder(e, Root);
+                }
+            }
+            // Also writes back the ids given to items that came without one.
+            Save();
         }
 
         private Folder AddFolder(MAPIFolder parent, string name, OlItemType type)
@@ -89,7 +103,8 @@ namespace Microsoft.Office.Interop.Outlook
             {
                 var p = item.GetRecurrencePattern();
                 p.RecurrenceType = (OlRecurrenceType)Enum.Parse(typeof(OlRecurrenceType), (string)r.Attribute("type"));
-                p.DayOfWeekMask = (OlDaysOfWeek)((int?)r.Attribute("daysOfWeek") ?? (int)p.DayOfWeekMask);
+                // Only a weekly pattern has a day by default: its start day.
+                p.DayOfWeekMask = (OlDaysOfWeek)((int?)r.Attribute("daysOfWeek") ?? (p.RecurrenceType == OlRecurrenceType.olRecursWeekly ? (int)p.DayOfWeekMask : 0));
                 p.Interval = (int?)r.Attribute("interval") ?? 1;
                 p.Instance = (int?)r.Attribute("instance") ?? 0;
                 p.PatternStartDate = r.Attribute("start") != null ? Date(r, "start") : item.Start.Date;
@@ -121,6 +136,7 @@ namespace Microsoft.Office.Interop.Outlook
             if (Calendar == null) return;
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             new XDocument(new XElement("store", Root.Folders.list.Select(WriteFolder))).Save(path);
+            loaded = File.GetLastWriteTimeUtc(path);
         }
 
         private XElement WriteFolder(Folder f)
