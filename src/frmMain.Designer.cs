@@ -130,6 +130,8 @@ namespace gCalendarSync
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Name = "frmMain";
             this.ShowInTaskbar = false;
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.frmMainBase_FormClosed);
+            this.Load += new System.EventHandler(this.frmMainBase_Load);
             this.Shown += new System.EventHandler(this.Form1_Shown);
             this.contextMenuStrip1.ResumeLayout(false);
             this.ResumeLayout(false);
