@@ -208,10 +208,10 @@ namespace gCalendarSync
                 this.notifyIcon1.ShowBalloonTip(0, Application.ProductName, Properties.Resources.msg_Start, ToolTipIcon.Info);
             }
 
-            // 同期タスクの起動
-            this.taskSync = createTask(Properties.Settings.Default.numSyncIntervalValue2);
+            // 同期タスクの起動 (unless the first run's options dialog has started it already)
+            this.taskSync = this.taskSync ?? createTask(Properties.Settings.Default.numSyncIntervalValue2);
             // The first periodic task waits a full interval before its first sync.
-            this.taskSync.Start();
+            if (this.taskSync.Status == TaskStatus.Created) this.taskSync.Start();
         }
 
         /// <summary>
