@@ -36,6 +36,21 @@ namespace gCalendarSync.Tests
             return Field<ErrorProvider>(control, "errorProvider1").GetError(Field<ComboBox>(control, combo));
         }
 
+        /// <summary>The user accepts the next dialog that opens, with its default button.</summary>
+        private static void AcceptNextDialog()
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => !(f is frmMain) && !(f is frmOption) && f.AcceptButton != null).ToList())
+                {
+                    timer.Stop();
+                    dialog.AcceptButton.PerformClick();
+                }
+            };
+            timer.Start();
+        }
+
         /// <summary>Saved settings with one pair of the calendar "Ui" and the default folder.</summary>
         private static void SavePair()
         {
@@ -82,6 +97,24 @@ namespace gCalendarSync.Tests
             Properties.Settings.Default.Reload();
             Assert.Equal(new[] { @"Ui \\Outlook\Calendar", @"Ui2 \\Outlook\Calendar\Sub" },
                 Properties.Settings.Default.SyncDetails.Select(d => d.GoogleLabel + " " + d.OutlookLabel));
+        }
+
+        [Fact]
+        public void OkAfterChangingALinkedPairAsksAndClearsItsLinks()
+        {
+            SavePair();
+            Properties.Settings.Default.SyncDetails[0].LinkDataList.Add(new LinkData { GoogleId = "g", OutlookId = "o" });
+            using (var form = new frmOption())
+            {
+                form.Show();
+                Choose(Field<TabControl>(form, "tab").TabPages[0], "cmbGoogleCalendarLabel", "Ui2");
+                AcceptNextDialog();
+                Click(form, "btnOk");
+                Assert.True(form.IsDisposed);
+            }
+            var pair = Assert.Single(Properties.Settings.Default.SyncDetails);
+            Assert.Equal("Ui2", pair.GoogleLabel);
+            Assert.Empty(pair.LinkDataList);
         }
 
         [Fact]
@@ -157,17 +190,8 @@ namespace gCalendarSync.Tests
             Properties.Settings.Default.SyncDetails = new System.Collections.Generic.List<SyncDetail>();
             Directory.CreateDirectory(Path.GetDirectoryName(log4netAccessor.LogFileName));
             File.WriteAllText(log4netAccessor.LogFileName, "log line");
-            // The user accepts the save dialog as it opens: the desktop and the log's own name.
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => !(f is frmMain) && f.AcceptButton != null).ToList())
-                {
-                    timer.Stop();
-                    dialog.AcceptButton.PerformClick();
-                }
-            };
-            timer.Start();
+            // The save dialog opens on the desktop with the log's own name.
+            AcceptNextDialog();
             using (var main = new frmMain())
             {
                 Field<ToolStripMenuItem>(main, "getLogToolStripMenuItem").PerformClick();
