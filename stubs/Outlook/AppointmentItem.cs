@@ -77,8 +77,7 @@ namespace Microsoft.Office.Interop.Outlook
             LastModificationTime = DateTime.Now;
             if (owner != null)
             {
-                owner.exceptions.RemoveAll(e => e.OriginalDate == originalDate);
-                owner.exceptions.Add(new Exception(originalDate, false, this));
+                RecordException(false);
             }
             else if (EntryID == null)
             {
@@ -94,14 +93,20 @@ namespace Microsoft.Office.Interop.Outlook
         {
             if (owner != null)
             {
-                owner.exceptions.RemoveAll(e => e.OriginalDate == originalDate);
-                owner.exceptions.Add(new Exception(originalDate, true, null));
+                RecordException(true);
             }
             else
             {
                 parent.items.Remove(this);
             }
             store.Save();
+        }
+
+        /// <summary>Records this occurrence as a changed or a deleted exception of its series.</summary>
+        private void RecordException(bool deleted)
+        {
+            owner.exceptions.RemoveAll(e => e.OriginalDate == originalDate);
+            owner.exceptions.Add(new Exception(originalDate, deleted, deleted ? null : this));
         }
 
         public AppointmentItem Move(MAPIFolder folder)
