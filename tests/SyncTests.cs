@@ -73,7 +73,19 @@ namespace gCalendarSync.Tests
             Assert.Equal(new[] { "all day", "google edited", "outlook edited" }, Subjects(GoogleEvents()));
             Assert.Equal(new[] { "all day", "google edited", "outlook edited" }, Subjects(OutlookEvents()));
 
-            Google.Google.Service.Events.Delete(cal.Id, GoogleEvents().First(e => e.Summary == "google edited").Id).Execute();
+            // Edited on both sides: the later edit, in Outlook, wins.
+            g = GoogleEvents().First(e => e.Summary == "google edited");
+            g.Summary = "google side";
+            Google.Google.Service.Events.Update(g, cal.Id, g.Id).Execute();
+            System.Threading.Thread.Sleep(20);
+            o = (Outlook.Eventex)OutlookEvents().First(e => e.Subject == "google edited");
+            o.Subject = "outlook side";
+            o.Update();
+            SyncTwice(pair);
+            Assert.Equal(new[] { "all day", "outlook edited", "outlook side" }, Subjects(GoogleEvents()));
+            Assert.Equal(new[] { "all day", "outlook edited", "outlook side" }, Subjects(OutlookEvents()));
+
+            Google.Google.Service.Events.Delete(cal.Id, GoogleEvents().First(e => e.Summary == "outlook side").Id).Execute();
             OutlookEvents().First(e => e.Subject == "outlook edited").Delete();
             SyncTwice(pair);
             Assert.Equal(new[] { "all day" }, Subjects(GoogleEvents()));
