@@ -13,6 +13,7 @@ if [ ! -f "$exe" ] || [ ! -f "$server" ]; then
 fi
 pids=()
 trap 'kill "${pids[@]}" 2>/dev/null' EXIT
+trap 'exit 1' INT TERM
 state=${XDG_DATA_HOME:-$HOME/.local/share}/CalendarServer
 mkdir -p "$state"
 mono "$server" $port 1.0.0 "$state/calendars.json" & pids+=($!)
@@ -36,4 +37,5 @@ if [ -z "${DISPLAY:-}" ]; then
   rm -f "$root/.display"
   trayer --expand true --widthtype request & pids+=($!)
 fi
-mono "$exe"
+mono "$exe" & pids+=($!)
+wait $!
