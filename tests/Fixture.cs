@@ -18,16 +18,14 @@ namespace gCalendarSync.Tests
         public static readonly string Home = Path.Combine(Path.GetTempPath(), "gcs-test-" + Guid.NewGuid().ToString("N"));
         public readonly CalendarServer.CalendarServer Server;
         public readonly string SiteUrl;
+        public readonly int Port;
 
         public AppFixture()
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Home);
             Environment.SetEnvironmentVariable("OUTLOOK_STUB_STORE", Path.Combine(Home, "store.xml"));
             Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Directory.CreateDirectory(Path.Combine(Home, "Desktop")).FullName);
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var port = Port = FreePort();
             Server = new CalendarServer.CalendarServer(port, "0.0.1");
             Server.Start();
             SiteUrl = string.Format("http://localhost:{0}/gCalendarSync/download/", port);
@@ -38,6 +36,15 @@ namespace gCalendarSync.Tests
             File.WriteAllText(Path.Combine(store, "Google.Apis.Auth.OAuth2.Responses.TokenResponse-user"),
                 "{\"access_token\":\"t\",\"token_type\":\"Bearer\",\"refresh_token\":\"r\",\"expires_in\":3153600000,\"IssuedUtc\":\"2020-01-01T00:00:00Z\"}");
             Google.Google.GetInstance().Authorize();
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         /// <summary>Starts the Outlook stand-in anew on the given store file content.</summary>

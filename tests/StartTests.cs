@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using LibGoogleTool;
 using Xunit;
 
@@ -37,11 +38,41 @@ namespace gCalendarSync.Tests
             Assert.Equal("ja-JP", clsOs.GetUILocale(eLang.Japanese).Name);
         }
 
-        [Fact]
-        public void LazyUpdateCheckIsSilentWhenUpToDate()
+        /// <summary>Runs the lazy update check against a site, and tells whether it showed a dialog.</summary>
+        private static bool LazyCheckShowsDialog(string url)
         {
+            var shown = false;
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var dialog in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                {
+                    shown = true;
+                    dialog.Close();
+                }
+            };
+            timer.Start();
             var installDate = new DateTime(2026, 1, 2);
-            Assert.Equal(installDate, WebAccess.UpdateAccessCheckUpdate(WebAccess.MessageFlag.LazyThread, installDate, app.SiteUrl));
+            Assert.Equal(installDate, WebAccess.UpdateAccessCheckUpdate(WebAccess.MessageFlag.LazyThread, installDate, url));
+            timer.Stop();
+            return shown;
+        }
+
+        [Fact]
+        public void LazyUpdateCheckSpeaksOnlyOfANewerVersion()
+        {
+            Assert.False(LazyCheckShowsDialog(app.SiteUrl));
+            var port = AppFixture.FreePort();
+            var newer = new CalendarServer.CalendarServer(port, "99.0");
+            newer.Start();
+            try
+            {
+                Assert.True(LazyCheckShowsDialog(app.SiteUrl.Replace(":" + app.Port + "/", ":" + port + "/")));
+            }
+            finally
+            {
+                newer.Stop();
+            }
         }
     }
 }
