@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Windows.Forms;
 using Google.Apis.Util.Store;
 using Xunit;
 
@@ -36,6 +38,34 @@ namespace gCalendarSync.Tests
             File.WriteAllText(Path.Combine(store, "Google.Apis.Auth.OAuth2.Responses.TokenResponse-user"),
                 "{\"access_token\":\"t\",\"token_type\":\"Bearer\",\"refresh_token\":\"r\",\"expires_in\":3153600000,\"IssuedUtc\":\"2020-01-01T00:00:00Z\"}");
             Google.Google.GetInstance().Authorize();
+        }
+
+        /// <summary>
+        /// Runs the action while a user answers each dialog it opens at once: with its default
+        /// button, or by closing it. Tells whether one opened.
+        /// </summary>
+        public static bool AnswerDialogs(Action action, bool accept = false)
+        {
+            var shown = false;
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => !(f is frmMain) && !(f is frmOption)).ToList())
+                {
+                    shown = true;
+                    if (accept) dialog.AcceptButton.PerformClick(); else dialog.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Stop();
+            }
+            return shown;
         }
 
         public static int FreePort()

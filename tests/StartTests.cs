@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using LibGoogleTool;
 using Xunit;
 
@@ -24,10 +23,14 @@ namespace gCalendarSync.Tests
         }
 
         [Fact]
-        public void CheckPassesInsideTheTrial()
+        public void CheckPassesInsideTheTrialAndAsksForAKeyAfterIt()
         {
             LibGoogleTool.Properties.Settings.Default.InstallDate = DateTime.Today.AddDays(1 - License.TRY_INTERVAL_DATE);
-            new License().Check();
+            Assert.False(AppFixture.AnswerDialogs(() => new License().Check()));
+
+            LibGoogleTool.Properties.Settings.Default.InstallDate = DateTime.Today.AddDays(-License.TRY_INTERVAL_DATE);
+            Assert.Throws<LicenseExpiredException>(() => AppFixture.AnswerDialogs(() => new License().Check()));
+            LibGoogleTool.Properties.Settings.Default.InstallDate = DateTime.Today;
         }
 
         [Fact]
@@ -41,21 +44,9 @@ namespace gCalendarSync.Tests
         /// <summary>Runs the lazy update check against a site, and tells whether it showed a dialog.</summary>
         private static bool LazyCheckShowsDialog(string url)
         {
-            var shown = false;
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (var dialog in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
-                {
-                    shown = true;
-                    dialog.Close();
-                }
-            };
-            timer.Start();
             var installDate = new DateTime(2026, 1, 2);
-            Assert.Equal(installDate, WebAccess.UpdateAccessCheckUpdate(WebAccess.MessageFlag.LazyThread, installDate, url));
-            timer.Stop();
-            return shown;
+            return AppFixture.AnswerDialogs(() =>
+                Assert.Equal(installDate, WebAccess.UpdateAccessCheckUpdate(WebAccess.MessageFlag.LazyThread, installDate, url)));
         }
 
         [Fact]

@@ -36,21 +36,6 @@ namespace gCalendarSync.Tests
             return Field<ErrorProvider>(control, "errorProvider1").GetError(Field<ComboBox>(control, combo));
         }
 
-        /// <summary>The user accepts the next dialog that opens, with its default button.</summary>
-        private static void AcceptNextDialog()
-        {
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => !(f is frmMain) && !(f is frmOption) && f.AcceptButton != null).ToList())
-                {
-                    timer.Stop();
-                    dialog.AcceptButton.PerformClick();
-                }
-            };
-            timer.Start();
-        }
-
         /// <summary>Saved settings with one pair of the calendar "Ui" and the default folder.</summary>
         private static void SavePair()
         {
@@ -108,8 +93,7 @@ namespace gCalendarSync.Tests
             {
                 form.Show();
                 Choose(Field<TabControl>(form, "tab").TabPages[0], "cmbGoogleCalendarLabel", "Ui2");
-                AcceptNextDialog();
-                Click(form, "btnOk");
+                Assert.True(AppFixture.AnswerDialogs(() => Click(form, "btnOk"), true));
                 Assert.True(form.IsDisposed);
             }
             var pair = Assert.Single(Properties.Settings.Default.SyncDetails);
@@ -190,11 +174,10 @@ namespace gCalendarSync.Tests
             Properties.Settings.Default.SyncDetails = new System.Collections.Generic.List<SyncDetail>();
             Directory.CreateDirectory(Path.GetDirectoryName(log4netAccessor.LogFileName));
             File.WriteAllText(log4netAccessor.LogFileName, "log line");
-            // The save dialog opens on the desktop with the log's own name.
-            AcceptNextDialog();
             using (var main = new frmMain())
             {
-                Field<ToolStripMenuItem>(main, "getLogToolStripMenuItem").PerformClick();
+                // The save dialog opens on the desktop with the log's own name.
+                Assert.True(AppFixture.AnswerDialogs(() => Field<ToolStripMenuItem>(main, "getLogToolStripMenuItem").PerformClick(), true));
             }
             var copy = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory), Path.GetFileName(log4netAccessor.LogFileName));
             Assert.Equal("log line", File.ReadAllText(copy));
