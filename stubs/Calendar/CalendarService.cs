@@ -34,8 +34,6 @@ namespace Google.Apis.Calendar.v3
         public override string Name { get { return "calendar"; } }
         public override string BaseUri { get { return baseUri; } }
         public override string BasePath { get { return "calendar/v3/"; } }
-        public override string BatchUri { get { return baseUri + "batch"; } }
-        public override string BatchPath { get { return "batch/calendar/v3"; } }
 
         public virtual CalendarsResource Calendars { get; private set; }
         public virtual CalendarListResource CalendarList { get; private set; }
