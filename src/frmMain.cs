@@ -383,7 +383,7 @@ namespace gCalendarSync
             }
 
             // フォームのClosed処理を呼び出す
-            Application.Exit();
+            this.Close();
         }
 
         /// <summary>

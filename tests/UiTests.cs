@@ -167,6 +167,22 @@ namespace gCalendarSync.Tests
         }
     
         [Fact]
+        public void ExitEndsTheRunAndHidesTheTrayIcon()
+        {
+            SavePair();
+            LibGoogleTool.Properties.Settings.Default.FirstTime = false;
+            LibGoogleTool.Properties.Settings.Default.InstallDate = DateTime.Today;
+            using (var main = new frmMain())
+            {
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (sender, e) => { timer.Stop(); Field<ToolStripMenuItem>(main, "exitToolStripMenuItem").PerformClick(); };
+                main.Shown += (sender, e) => timer.Start();
+                Application.Run(main);
+                Assert.False(Field<NotifyIcon>(main, "notifyIcon1").Visible);
+            }
+        }
+
+        [Fact]
         public void GetLogCopiesTheLogWhereTheUserSaysSo()
         {
             LibGoogleTool.Properties.Settings.Default.FirstTime = false;
