@@ -20,7 +20,7 @@ namespace LibGoogleTool
             var copyright = (AssemblyCopyrightAttribute)Attribute.GetCustomAttribute(assembly, typeof(AssemblyCopyrightAttribute));
             this.Text = Application.ProductName;
             this.lblProductName.Text = Application.ProductName;
-            this.lblVersion.Text = "Version " + Application.ProductVersion;
+            this.lblVersion.Text = string.Format(Properties.Resources.msg_Version, Application.ProductVersion);
             this.lblCopyright.Text = copyright == null ? "" : copyright.Copyright;
             this.linkHomepage.Text = url;
         }

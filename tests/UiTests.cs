@@ -167,6 +167,25 @@ namespace gCalendarSync.Tests
         }
     
         [Fact]
+        public void TextsFollowTheChosenLanguage()
+        {
+            SavePair();
+            Func<string, bool> japanese = text => text.Any(c => c >= '\u3040' && c <= '\u9fff');
+            foreach (var language in new[] { eLang.Japanese, eLang.English })
+            {
+                System.Threading.Thread.CurrentThread.CurrentUICulture = clsOs.GetUILocale(language);
+                using (var form = new frmOption())
+                {
+                    form.Show();
+                    var page = (TabPageSyncDetail)Field<TabControl>(form, "tab").TabPages[0];
+                    var texts = new[] { form.Text, Field<Label>(page.SyncCont, "label15").Text,
+                        Properties.Resources.msgChangeLanguage, LibGoogleTool.Properties.Resources.msg_LatestVersion };
+                    Assert.All(texts, text => Assert.Equal(language == eLang.Japanese, japanese(text)));
+                }
+            }
+        }
+
+        [Fact]
         public void ExitEndsTheRunAndHidesTheTrayIcon()
         {
             SavePair();

@@ -107,6 +107,12 @@ namespace LibGoogleTool.Properties {
             }
         }
 
+        public static string msg_Version {
+            get {
+                return ResourceManager.GetString("msg_Version", resourceCulture);
+            }
+        }
+
         public static System.Drawing.Bitmap syncDown {
             get {
                 return ((System.Drawing.Bitmap)(ResourceManager.GetObject("syncDown", resourceCulture)));
