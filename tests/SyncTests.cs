@@ -160,10 +160,11 @@ namespace gCalendarSync.Tests
         [Fact]
         public void AcceptedOnlyLeavesOutDeclinedInvitations()
         {
-            var pair = Pair(SyncWays.OtoG, OutlookTests.Item("declined", day, "response='olResponseDeclined'") + OutlookTests.Item("mine", day));
+            var pair = Pair(SyncWays.OtoG, OutlookTests.Item("declined", day, "response='olResponseDeclined'") + OutlookTests.Item("mine", day)
+                + OutlookTests.Item("organized", day, "response='olResponseOrganized'"));
             pair.AcceptedOnly = true;
             SyncTwice(pair);
-            Assert.Equal(new[] { "mine" }, Subjects(GoogleEvents()));
+            Assert.Equal(new[] { "mine", "organized" }, Subjects(GoogleEvents()));
         }
     }
 }

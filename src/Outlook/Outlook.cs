@@ -62,12 +62,13 @@ namespace gCalendarSync.Outlook
                     }
 
                     bool flag = false;
-                    // With acceptOnly set, only accepted items and items with no response status
-                    // are taken. Tentative, declined and not-yet-answered invitations are left
-                    // out.
+                    // With acceptOnly set, only accepted items, meetings the user organized and
+                    // items with no response status are taken. Tentative, declined and
+                    // not-yet-answered invitations are left out.
                     if (acceptOnly) {
                         // 受理した物と、自分の作った物
                         if (result_eve.ResponseStatus == OlResponseStatus.olResponseAccepted
+                            || result_eve.ResponseStatus == OlResponseStatus.olResponseOrganized
                             || result_eve.ResponseStatus == OlResponseStatus.olResponseNone)
                         {
                             flag = true;
