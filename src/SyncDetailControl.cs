@@ -133,6 +133,9 @@ namespace gCalendarSync
                 this.errorProvider1.SetIconPadding(this.cmbOutlookCalendarLabel, -40);
                 this.errorProvider1.SetError(this.cmbOutlookCalendarLabel, ex.Message);
             }
+            catch (Exception)
+            {
+            }
         }
 
         private void cmbSyncWay_SelectedIndexChanged(object sender, EventArgs e)

@@ -146,6 +146,8 @@ namespace gCalendarSync.Tests
                 Assert.False(control.Verify(google, outlook.Take(1).ToList()));
                 var folderError = Field<ErrorProvider>(control, "errorProvider1").GetError(Field<ComboBox>(control, "cmbOutlookCalendarLabel"));
                 Assert.Contains("Sub", folderError);
+                // Any other failure of SyncDetail.Verify also gives false.
+                Assert.False(control.Verify(null, outlook));
 
                 control.SetError(new GoogleLabelDuplicatedException("Ui2"));
                 Assert.Contains("Ui2", Field<ErrorProvider>(control, "errorProvider1").GetError(Field<ComboBox>(control, "cmbGoogleCalendarLabel")));
