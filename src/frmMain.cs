@@ -360,8 +360,9 @@ namespace gCalendarSync
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // バージョン表示
-            var frm = new FrmAboutBox(Properties.Resources.url_Homepage);
-            frm.ShowDialog();
+            using (var frm = new FrmAboutBox(Properties.Resources.url_Homepage)) {
+                frm.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -395,12 +396,11 @@ namespace gCalendarSync
         {
             // Returns an unstarted task; waitTime is in minutes, zero means one immediate sync,
             // anything else repeats until cancelled.
+            // The token is created with the task, so the field the menu handlers cancel always
+            // belongs to the task they then wait for.
+            this.taskSyncToken = new CancellationTokenSource();
             return new Task(() => {
                 try {
-                    // The token is created inside the task, so each started task replaces the
-                    // field the menu handlers cancel.
-                    this.taskSyncToken = new CancellationTokenSource();
-
                     // キャンセルされるまで繰り返す
                     do {
                         logger.Info(string.Format("Sync wait {0} min.", waitTime));

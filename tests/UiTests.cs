@@ -204,6 +204,58 @@ namespace gCalendarSync.Tests
         }
 
         [Fact]
+        public void OneSyncLoopRunsFromTheFirstRunOnAndAfterEachSyncNow()
+        {
+            SavePair();
+            Properties.Settings.Default.SyncDetails = null;
+            LibGoogleTool.Properties.Settings.Default.FirstTime = false;
+            LibGoogleTool.Properties.Settings.Default.InstallDate = DateTime.Today;
+            var confirm = new Timer { Interval = 200 };
+            confirm.Tick += (sender, e) => { foreach (var option in Application.OpenForms.OfType<frmOption>().ToList()) Click(option, "btnOk"); };
+            confirm.Start();
+            using (var main = new frmMain())
+            {
+                confirm.Stop();
+                // The first run's options dialog has started the loop; showing the form starts no second one.
+                var loop = Field<System.Threading.Tasks.Task>(main, "taskSync");
+                System.Threading.Tasks.Task shownLoop = null;
+                bool stuck = false, synced = false;
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += (sender, e) =>
+                {
+                    timer.Stop();
+                    shownLoop = Field<System.Threading.Tasks.Task>(main, "taskSync");
+                    // A second Sync now at once stops the loop that the first one started, instead of waiting
+                    // for it for ever. Clicked from a task on the form's thread, the handlers start their tasks
+                    // there too, so that loop has not run yet when the second click comes.
+                    System.Threading.Tasks.Task.Factory.StartNew(() =>
+                    {
+                        var sync = Field<ToolStripMenuItem>(main, "syncToolStripMenuItem");
+                        using (new System.Threading.Timer(_ => { stuck = true; Field<System.Threading.CancellationTokenSource>(main, "taskSyncToken").Cancel(); }, null, 10000, 1000))
+                        {
+                            try
+                            {
+                                sync.PerformClick();
+                                sync.PerformClick();
+                                synced = true;
+                            }
+                            finally
+                            {
+                                Field<ToolStripMenuItem>(main, "exitToolStripMenuItem").PerformClick();
+                            }
+                        }
+                    }, System.Threading.CancellationToken.None, System.Threading.Tasks.TaskCreationOptions.None, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
+                };
+                main.Shown += (sender, e) => timer.Start();
+                Application.Run(main);
+                Assert.Same(loop, shownLoop);
+                Assert.True(synced);
+                Assert.False(stuck);
+                Assert.True(Field<System.Threading.Tasks.Task>(main, "taskSync").IsCompleted);
+            }
+        }
+
+        [Fact]
         public void GetLogCopiesTheLogWhereTheUserSaysSo()
         {
             LibGoogleTool.Properties.Settings.Default.FirstTime = false;
