@@ -44,8 +44,8 @@ namespace gCalendarSync.Tests
             var google = Google.Google.GetInstance();
             var cal = google.MakeCalendarLabel("Paging");
             var day = DateTime.Today.AddHours(10);
-            for (int i = 0; i < 30; i++) Insert(cal, Timed("e" + i, day.AddDays(i)));
-            Insert(cal, Timed("late", day.AddDays(200)));
+            for (int i = 0; i < 24; i++) Insert(cal, Timed("e" + i, day.AddDays(i)));
+            // The series ends the first page of 25, its exceptions begin the second.
             var master = Timed("series", day.AddDays(-400));
             master.Recurrence = new List<string> { "RRULE:FREQ=DAILY" };
             master = Insert(cal, master);
@@ -55,6 +55,8 @@ namespace gCalendarSync.Tests
             Insert(cal, changed);
             Insert(cal, new Event { RecurringEventId = master.Id, Status = "cancelled", OriginalStartTime = day.AddDays(-398).ToEventDateTime(),
                 Start = day.ToEventDateTime(), End = day.ToEventDateTime() });
+            for (int i = 24; i < 30; i++) Insert(cal, Timed("e" + i, day.AddDays(i)));
+            Insert(cal, Timed("late", day.AddDays(200)));
 
             var list = google.GetEventList(cal, 3, 3);
             Assert.Equal(31, list.Count);
@@ -63,6 +65,34 @@ namespace gCalendarSync.Tests
             Assert.Equal(new[] { false, true }, series.Recurrence.Exceptions.List.Select(x => x.Deleted));
             Assert.Equal("changed", series.Recurrence.Exceptions.List[0].Event.Subject);
             Assert.Equal(day.AddDays(-399), series.Recurrence.Exceptions.List[0].OriginalDate);
+        }
+
+        [Fact]
+        public void UpdatingASeriesRewritesItsOverridesOnEveryPageAndThrowsARefusedSave()
+        {
+            var google = Google.Google.GetInstance();
+            var cal = google.MakeCalendarLabel("Overrides");
+            var day = DateTime.Today.AddHours(10);
+            // 250 events fill the first page of a list; the series and its override come after them.
+            for (int i = 0; i < 250; i++) Insert(cal, Timed("e" + i, day.AddDays(i % 60)));
+            var master = Timed("series", day);
+            master.Recurrence = new List<string> { "RRULE:FREQ=DAILY" };
+            master = Insert(cal, master);
+            var changed = Timed("changed", day.AddDays(1).AddHours(1));
+            changed.RecurringEventId = master.Id;
+            changed.OriginalStartTime = day.AddDays(1).ToEventDateTime();
+            Insert(cal, changed);
+
+            var series = google.GetEventList(cal, 3, 3).Single(e => e.Subject == "series");
+            series.Subject = "renamed";
+            series.Update();
+            var request = Google.Google.Service.Events.List(cal.Id);
+            request.MaxResults = 1000;
+            Assert.Equal("changed", request.Execute().Items.Single(e => e.RecurringEventId == master.Id).Summary);
+
+            Google.Google.Service.Events.Delete(cal.Id, master.Id).Execute();
+            Assert.Throws<global::Google.GoogleApiException>(() => series.Update());
+            Assert.DoesNotContain(request.Execute().Items, e => e.RecurringEventId == master.Id);
         }
 
         private static Google.Recurrence Parse(string rule)

@@ -218,9 +218,10 @@ namespace gCalendarSync.Google
                 }
                 item.Recurrence.Add(line);
 
-                // Every stored occurrence override of an existing event is deleted so the
-                // exceptions below can be written again from scratch; a new event has none.
-                var list = Google.Service.Events.List(cal.Id).Execute().Items.Where(a => (!isNewItem && a.RecurringEventId == this.EntryID));
+                // Every stored occurrence override of an existing event, on every page of the
+                // list, is deleted so the exceptions below can be written again from scratch; a
+                // new event has none.
+                var list = Google.ExecuteAllPages(Google.Service.Events.List(cal.Id)).Items.Where(a => (!isNewItem && a.RecurringEventId == this.EntryID));
                 foreach (var a in list)
                 {
                     Google.Service.Events.Delete(cal.Id, a.Id).Execute();
@@ -242,8 +243,11 @@ namespace gCalendarSync.Google
             }
             catch (Exception ex)
             {
-                // A failed save is only logged; the exceptions below are still attempted.
+                // A failed save is logged. For the event itself it is also thrown on, so no
+                // exception is written without its parent and the caller sees the failure; a
+                // failed occurrence override is only logged.
                 logger.Error(string.Format("Update fail Google item {0}", this.Subject), ex);
+                if (item.RecurringEventId == null) throw;
             }
 
             if (IsRecurring)
@@ -254,8 +258,9 @@ namespace gCalendarSync.Google
                     myItem.RecurringEventId = item.Id;
                     
                     Eventex target = new Eventex(myItem, cal);
-                    // OriginalStartTime ties the override to the occurrence it replaces.
-                    myItem.OriginalStartTime = e.OriginalDate.ToEventDateTime();
+                    // OriginalStartTime ties the override to the occurrence it replaces; it is a
+                    // date only for an all-day series.
+                    myItem.OriginalStartTime = this.AllDayEvent ? e.OriginalDate.ToEventDateTime() : getEventDataTime(e.OriginalDate);
                     if (e.Deleted)
                     {
                         myItem.Status = "cancelled";

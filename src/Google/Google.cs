@@ -219,7 +219,9 @@ namespace gCalendarSync.Google
             var lr= Service.Events.List(cal.Id);
             lr.MaxResults = 25;
 
-            var eventres = lr.Execute();
+            // Every page is read first, so an exception is attached to its recurring event even
+            // when the two come on different pages.
+            var eventres = ExecuteAllPages(lr);
 
             while(true)
             {
@@ -272,8 +274,8 @@ namespace gCalendarSync.Google
                     break;
                 }
 
-                // Fetches the next 25 items until there is no page token. A page with null Items
-                // also ends the loop.
+                // The pages were all read above, so there is no page token left and this ends the
+                // loop. Null Items also ends it.
                 if(string.IsNullOrEmpty(eventres.NextPageToken) == false)
                 {
                     lr.MaxResults = 25;
@@ -285,6 +287,23 @@ namespace gCalendarSync.Google
             }
 
             return list;
+        }
+
+        /// <summary>
+        /// Reads every page of the request and returns the last page holding the items of all
+        /// pages in order.
+        /// </summary>
+        public static Events ExecuteAllPages(EventsResource.ListRequest request)
+        {
+            var result = request.Execute();
+            while (!string.IsNullOrEmpty(result.NextPageToken))
+            {
+                request.PageToken = result.NextPageToken;
+                var page = request.Execute();
+                page.Items = (result.Items ?? new List<Event>()).Concat(page.Items ?? new List<Event>()).ToList();
+                result = page;
+            }
+            return result;
         }
 
         public string GetUrl()

@@ -101,9 +101,9 @@ namespace gCalendarSync.Google {
                                     if (this.RecurrenceType == Interop.OlRecurrenceType.olRecursMonthNth) {
                                         // For monthly-by-weekday, the prefix is the ordinal. For
                                         // example, "2TU" gives Instance 2, and "-1FR" gives -1.
-                                        // Every listed day overwrites Instance, so the last one
-                                        // wins.
-                                        this.Instance = int.Parse(subjects.Substring(0, subjects.Length - 2));
+                                        // Every listed day with a prefix overwrites Instance, so
+                                        // the last one wins; a plain day leaves it as it is.
+                                        if (subjects.Length > 2) this.Instance = int.Parse(subjects.Substring(0, subjects.Length - 2));
                                         subject = subjects.Substring(subjects.Length - 2);
                                     }
 
