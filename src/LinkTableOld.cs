@@ -29,9 +29,10 @@ namespace gCalendarSync
             {
                 LinkTableOld result = new LinkTableOld();
                 XmlSerializer s = new XmlSerializer(result.GetType());
-                FileStream fs = new FileStream(xmlFileName, FileMode.Open);
-                result = (LinkTableOld)s.Deserialize(fs);
-                fs.Close();
+                using (FileStream fs = new FileStream(xmlFileName, FileMode.Open))
+                {
+                    result = (LinkTableOld)s.Deserialize(fs);
+                }
                 try
                 {
                     File.Delete(xmlFileName);

@@ -161,10 +161,11 @@ namespace gCalendarSync {
             var tmp = this.LinkDataList.DeepCopy();
             foreach (var link in tmp)
             {
+                Outlook.Eventex oItem = null;
                 try
                 {
                     Google.Eventex gItem = (Google.Eventex)GelementList.GetTask(link.GoogleId);
-                    Outlook.Eventex oItem = (Outlook.Eventex)OelementList.GetTask(link.OutlookId);
+                    oItem = (Outlook.Eventex)OelementList.GetTask(link.OutlookId);
 
                     // データ未状態
                     if (null == gItem && null == oItem)
@@ -277,7 +278,7 @@ namespace gCalendarSync {
                     }
 
                     // Releases the desktop COM item once its link is handled. On the exception
-                    // path this line is never reached.
+                    // path the catch below releases it.
                     if (null != oItem)
                     {
                         oItem.Dispose();
@@ -288,6 +289,11 @@ namespace gCalendarSync {
                     result = true;
 
                     logger.Info(string.Format("Sync error was occured from LinkDataList."), e);
+                    // The failed link's items are kept out of the loops below, which would copy
+                    // them as new items.
+                    GelementList.RemoveAll(x => x.EntryID == link.GoogleId);
+                    OelementList.RemoveAll(x => x.EntryID == link.OutlookId);
+                    if (null != oItem) oItem.Dispose();
 
                     // 次のgitemへ進む
                     continue;
@@ -307,6 +313,7 @@ namespace gCalendarSync {
 
                             var oitem = Outlook.Eventex.CreateItem(gitem, folder);
                             LinkDataList.Add(gitem, oitem);
+                            oitem.Dispose();
 
                             break;
 
@@ -352,7 +359,7 @@ namespace gCalendarSync {
                             oitem.Delete();
                             break;
                     }
-                    // Not reached when Create or Delete throws.
+                    // Not reached when Create or Delete throws; the catch below releases it then.
                     oitem.Dispose();
                 }
                 catch (System.Exception e)
@@ -360,6 +367,7 @@ namespace gCalendarSync {
                     result = true;
 
                     logger.Info(string.Format("Sync error was occured from Outlook."), e);
+                    oitem.Dispose();
 
                     // 次のoitemへ進む
                     continue;

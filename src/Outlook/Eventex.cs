@@ -269,16 +269,19 @@ namespace gCalendarSync.Outlook
 						if (v.Deleted)
 						{
 							wkInstance.Delete();
+							if (Marshal.IsComObject(wkInstance)) Marshal.ReleaseComObject(wkInstance);
 						}
 						else
 						{
 							var outOccurrence = new Eventex(wkInstance);
 							outOccurrence.Read(v.Event);
 							outOccurrence.Update();
+							outOccurrence.Dispose();
 						}
 					}
 
 					this.item.Save();
+					if (Marshal.IsComObject(wkMastet)) Marshal.ReleaseComObject(wkMastet);
 				}
 			}
 			catch (System.Exception e)

@@ -1,6 +1,7 @@
 using LibGoogleTool;
 using Microsoft.Office.Interop.Outlook;
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Interop = Microsoft.Office.Interop.Outlook;
 
@@ -28,7 +29,9 @@ namespace gCalendarSync.Outlook
 
         public void Dispose()
         {
-            // Releasing sets the field to null, so a second Dispose does nothing.
+            // The wrapped exceptions go first. Releasing sets the field to null, so a second
+            // Dispose does nothing.
+            foreach (var exception in this.List.OfType<RecurrenceException>()) exception.Dispose();
             if (this._item != null)
             {
                 if (Marshal.IsComObject(this._item)) Marshal.ReleaseComObject(this._item);
