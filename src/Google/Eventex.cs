@@ -19,7 +19,7 @@ namespace gCalendarSync.Google
         Event item;
         CalendarListEntry cal;
         bool isRecurring;
-        bool isRecurrenceException;
+        bool isRecurrenceMaster;
 
         public Eventex(Event myItem, CalendarListEntry myCal)
         {
@@ -101,7 +101,7 @@ namespace gCalendarSync.Google
             }
             set
             {
-                item.Start = getEventDataTime(value);
+                item.Start = getEventDateTime(value);
             }
         }
         public override DateTime EndTime
@@ -112,10 +112,10 @@ namespace gCalendarSync.Google
             }
             set
             {
-                item.End = getEventDataTime(value);
+                item.End = getEventDateTime(value);
             }
         }
-        private EventDateTime getEventDataTime(DateTime value)
+        private EventDateTime getEventDateTime(DateTime value)
         {
             // Stored as UTC with the calendar's zone name attached.
             return new EventDateTime() { TimeZone = cal.TimeZone, DateTime = value.ToUniversalTime() };
@@ -144,17 +144,17 @@ namespace gCalendarSync.Google
         }
         
         /// <summary>
-        /// Reads and writes the exception flag field under this name.
+        /// Set false for an occurrence override, which is never the first event of its series.
         /// </summary>
         public override bool IsRecurrenceMaster
         {
             get
             {
-                return isRecurrenceException;
+                return isRecurrenceMaster;
             }
             set
             {
-                isRecurrenceException = value;
+                isRecurrenceMaster = value;
             }
         }
 
@@ -260,7 +260,7 @@ namespace gCalendarSync.Google
                     Eventex target = new Eventex(myItem, cal);
                     // OriginalStartTime ties the override to the occurrence it replaces; it is a
                     // date only for an all-day series.
-                    myItem.OriginalStartTime = this.AllDayEvent ? e.OriginalDate.ToEventDateTime() : getEventDataTime(e.OriginalDate);
+                    myItem.OriginalStartTime = this.AllDayEvent ? e.OriginalDate.ToEventDateTime() : getEventDateTime(e.OriginalDate);
                     if (e.Deleted)
                     {
                         myItem.Status = "cancelled";

@@ -33,17 +33,17 @@ namespace gCalendarSync.Google
 
         public void Authorize()
         {
-            logger.Info(string.Format("Authorize"));
+            logger.Info("Authorize");
             authorizeSub(false);
         }
         public void ReAuthorize()
         {
-            logger.Info(string.Format("ReAuthorize"));
+            logger.Info("ReAuthorize");
             authorizeSub(true);
         }
         private void authorizeSub(bool clearFlag)
         {
-            UserCredential credential=null; ;
+            UserCredential credential=null;
             setProxy();
             // Repeats until sign-in succeeds or the user presses Cancel. Cancel shows the error
             // and rethrows, so Service stays unset.
@@ -64,8 +64,7 @@ namespace gCalendarSync.Google
 
                         if (clearFlag == true)
                         {
-                            var dt = fds.ClearAsync();
-                            dt.Wait();
+                            fds.ClearAsync().Wait();
                         }
                        
                         credential = GoogleWebAuthorizationBroker
@@ -124,14 +123,14 @@ namespace gCalendarSync.Google
                         // means a proxy was found.
                         if (uri.AbsoluteUri != "http://www.google.com/")
                         {
-                            string Host = uri.Host;
-                            string Port = uri.AbsoluteUri.Split(':')[2].Replace("/", "");
-                            logger.InfoFormat("Proxy is found. HostName:{0}, PortNo:{1}", Host, Port);
+                            string host = uri.Host;
+                            string port = uri.AbsoluteUri.Split(':')[2].Replace("/", "");
+                            logger.InfoFormat("Proxy is found. HostName:{0}, PortNo:{1}", host, port);
 
-                            System.Environment.SetEnvironmentVariable("http.proxyHost", Host);
-                            System.Environment.SetEnvironmentVariable("http.proxyPort", Port);
-                            System.Environment.SetEnvironmentVariable("https.proxyHost", Host);
-                            System.Environment.SetEnvironmentVariable("https.proxyPort", Port);
+                            System.Environment.SetEnvironmentVariable("http.proxyHost", host);
+                            System.Environment.SetEnvironmentVariable("http.proxyPort", port);
+                            System.Environment.SetEnvironmentVariable("https.proxyHost", host);
+                            System.Environment.SetEnvironmentVariable("https.proxyPort", port);
                         }
                         else
                         {
@@ -182,14 +181,7 @@ namespace gCalendarSync.Google
             calendar.Summary = name;
             // The new calendar uses the primary calendar's time zone.
             calendar.TimeZone= GetDefaultCalendar().TimeZone;
-            try
-            {
-                var entry = Service.Calendars.Insert(calendar).Execute();
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
+            Service.Calendars.Insert(calendar).Execute();
             // Looked up again by name to return the list entry instead of the inserted Calendar.
             return GetCalendarId(name);
         }
@@ -242,10 +234,10 @@ namespace gCalendarSync.Google
                             if (newItem.IsRecurring == true)
                             {
                                 //////繰り返しイベントなら、リストから除外日時を探して追加する。
-                                foreach (var Exitem in recurLists.Where(a => newItem.EntryID == a.RecurringEventId))
+                                foreach (var exItem in recurLists.Where(a => newItem.EntryID == a.RecurringEventId))
                                 {
                                     ////////Eventプロパティにとってリストの要素に追加する。
-                                    newItem.Recurrence.Exceptions.Add(new RecurrenceException(Exitem, cal));    
+                                    newItem.Recurrence.Exceptions.Add(new RecurrenceException(exItem, cal));    
                                 }
 
                             }

@@ -9,7 +9,7 @@ namespace gCalendarSync.Google {
     /// </summary>
     public class Recurrence : RecurrenceBase {
         private static DateTime baseDate = new DateTime(1601, 1, 1);
-        private Eventex _parrent = null;
+        private Eventex _parent = null;
         public override Interop.OlRecurrenceType RecurrenceType { get; set; }
         public override Interop.OlDaysOfWeek DayOfWeekMask { get; set; }
         public override int Interval { get; set; }
@@ -49,8 +49,8 @@ namespace gCalendarSync.Google {
         }
         public override bool NoEndDate { get; set; }
 
-        public Recurrence(Eventex parrent, IList<string> targets) {
-            this._parrent = parrent;
+        public Recurrence(Eventex parent, IList<string> targets) {
+            this._parent = parent;
             this.Exceptions = new RecurrenceExceptions();
             
             if (targets == null) {
@@ -58,20 +58,20 @@ namespace gCalendarSync.Google {
             }
 
             foreach (string target in targets) {
-                string[] arrs1 = target.Split(new char[] { ':' });
+                string[] nameValue = target.Split(new char[] { ':' });
                 // Lines other than RRULE, such as EXDATE, are ignored. If more than one RRULE line
                 // is present, the later one overwrites the earlier fields.
-                if (arrs1[0] == "RRULE") {
+                if (nameValue[0] == "RRULE") {
                     // 共通の初期設定
-                    this.PatternStartDate = DateTime.Parse(parrent.StartTime.ToString("yyyy/MM/dd"));
+                    this.PatternStartDate = DateTime.Parse(parent.StartTime.ToString("yyyy/MM/dd"));
 
                     this.Interval = 1;
                     this.NoEndDate = true;
-                    foreach (string s1 in arrs1[1].Split(new char[] { ';' })) {
-                        string[] arrs2 = s1.Split(new char[] { '=' });
-                        switch (arrs2[0]) {
+                    foreach (string pair in nameValue[1].Split(new char[] { ';' })) {
+                        string[] keyValue = pair.Split(new char[] { '=' });
+                        switch (keyValue[0]) {
                             case "FREQ":
-                                switch (arrs2[1]) {
+                                switch (keyValue[1]) {
                                     case "DAILY":
                                         this.RecurrenceType = Interop.OlRecurrenceType.olRecursDaily;
                                         break;
@@ -85,7 +85,7 @@ namespace gCalendarSync.Google {
                                         this.RecurrenceType = Interop.OlRecurrenceType.olRecursYearly;
                                         break;
                                     default:
-                                        throw new ApplicationException("Unkown FREQ Data " + arrs2[1]);
+                                        throw new ApplicationException("Unkown FREQ Data " + keyValue[1]);
                                 }
                                 break;
                             case "BYDAY":
@@ -96,18 +96,18 @@ namespace gCalendarSync.Google {
                                     this.RecurrenceType = Interop.OlRecurrenceType.olRecursMonthNth;
                                 }
 
-                                foreach (string subjects in arrs2[1].Split(new char[] { ',' })) {
-                                    var subject = subjects;
+                                foreach (string entry in keyValue[1].Split(new char[] { ',' })) {
+                                    var day = entry;
                                     if (this.RecurrenceType == Interop.OlRecurrenceType.olRecursMonthNth) {
                                         // For monthly-by-weekday, the prefix is the ordinal. For
                                         // example, "2TU" gives Instance 2, and "-1FR" gives -1.
                                         // Every listed day with a prefix overwrites Instance, so
                                         // the last one wins; a plain day leaves it as it is.
-                                        if (subjects.Length > 2) this.Instance = int.Parse(subjects.Substring(0, subjects.Length - 2));
-                                        subject = subjects.Substring(subjects.Length - 2);
+                                        if (entry.Length > 2) this.Instance = int.Parse(entry.Substring(0, entry.Length - 2));
+                                        day = entry.Substring(entry.Length - 2);
                                     }
 
-                                    switch (subject) {
+                                    switch (day) {
                                         case "MO":
                                             this.DayOfWeekMask |= Interop.OlDaysOfWeek.olMonday;
                                             break;
@@ -130,28 +130,28 @@ namespace gCalendarSync.Google {
                                             this.DayOfWeekMask |= Interop.OlDaysOfWeek.olSunday;
                                             break;
                                         default:
-                                            throw new ApplicationException("Unkown BYDAY Data " + subjects);
+                                            throw new ApplicationException("Unkown BYDAY Data " + entry);
                                     }
                                 }
                                 break;
                             case "INTERVAL":
-                                this.Interval = int.Parse(arrs2[1]);
+                                this.Interval = int.Parse(keyValue[1]);
                                 break;
                             case "COUNT":
-                                this.Occurrences = int.Parse(arrs2[1]);
+                                this.Occurrences = int.Parse(keyValue[1]);
                                 this.NoEndDate = false;
                                 break;
                             case "UNTIL":
                                 try
                                 {
-                                    this.PatternEndDate = DateTime.Parse(ICalParser.ParseDateTime(arrs2[1]));
+                                    this.PatternEndDate = DateTime.Parse(ICalParser.ParseDateTime(keyValue[1]));
                                     this.NoEndDate = false;
                                 }
                                 catch (Exception e)
                                 {
                                     throw new ApplicationException(
                                         string.Format("Data was data[0]={0}, data[1]={1}"
-                                        , arrs2[0], arrs2[1]), e);
+                                        , keyValue[0], keyValue[1]), e);
                                 }
                                 // Unrecognised keys such as WKST or BYMONTHDAY are silently
                                 // ignored.
@@ -230,68 +230,68 @@ namespace gCalendarSync.Google {
             var outs = new List<string>();
 
             // もろもろ取得
-            string out1 = "FREQ=";
+            string part = "FREQ=";
             switch (this.RecurrenceType)
             {
                 case Interop.OlRecurrenceType.olRecursDaily:
-                    out1 += "DAILY";
+                    part += "DAILY";
                     break;
                 case Interop.OlRecurrenceType.olRecursWeekly:
-                    out1 += "WEEKLY";
+                    part += "WEEKLY";
                     break;
                 // Nth and plain variants map to the same FREQ. They differ only through the BYDAY
                 // prefix written below.
                 case Interop.OlRecurrenceType.olRecursMonthNth:
-                    out1 += "MONTHLY";
+                    part += "MONTHLY";
                     break;
                 case Interop.OlRecurrenceType.olRecursMonthly:
-                    out1 += "MONTHLY";
+                    part += "MONTHLY";
                     break;
                 case Interop.OlRecurrenceType.olRecursYearNth:
-                    out1 += "YEARLY";
+                    part += "YEARLY";
                     break;
                 case Interop.OlRecurrenceType.olRecursYearly:
-                    out1 += "YEARLY";
+                    part += "YEARLY";
                     break;
                 default:
                     throw new ApplicationException("Unkown RecurrenceType" + RecurrenceType);
             }
-            outs.Add(out1);
+            outs.Add(part);
 
             // 曜日と第何の設定。
             if (this.DayOfWeekMask != 0)
             {
-                out1 = "BYDAY=";
-                var subjects = new List<string>();
+                part = "BYDAY=";
+                var days = new List<string>();
                 // Each enum flag is tested one at a time, so days come out in enum order, not in
                 // the order they were read in.
                 foreach (Interop.OlDaysOfWeek val in Enum.GetValues(typeof(Interop.OlDaysOfWeek)))
                 {
                     if ((this.DayOfWeekMask & val) == val)
                     {
-                        string subject = string.Empty;
+                        string day = string.Empty;
                         switch (val)
                         {
                             case Interop.OlDaysOfWeek.olMonday:
-                                subject = "MO";
+                                day = "MO";
                                 break;
                             case Interop.OlDaysOfWeek.olTuesday:
-                                subject = "TU";
+                                day = "TU";
                                 break;
                             case Interop.OlDaysOfWeek.olWednesday:
-                                subject = "WE";
+                                day = "WE";
                                 break;
                             case Interop.OlDaysOfWeek.olThursday:
-                                subject = "TH";
+                                day = "TH";
                                 break;
                             case Interop.OlDaysOfWeek.olFriday:
-                                subject = "FR";
+                                day = "FR";
                                 break;
                             case Interop.OlDaysOfWeek.olSaturday:
-                                subject = "SA";
+                                day = "SA";
                                 break;
                             case Interop.OlDaysOfWeek.olSunday:
-                                subject = "SU";
+                                day = "SU";
                                 break;
                             default:
                                 throw new ApplicationException("Unkown DayOfWeekMask Data " + this.DayOfWeekMask);
@@ -301,21 +301,21 @@ namespace gCalendarSync.Google {
                         if (this.RecurrenceType == Interop.OlRecurrenceType.olRecursMonthNth)
                         {
                             // Produces, for example, "2TU" for the second Tuesday.
-                            subject = this.Instance + subject;
+                            day = this.Instance + day;
                         }
 
-                        subjects.Add(subject);
+                        days.Add(day);
                     }
                 }
-                out1 += string.Join(",", subjects);
-                outs.Add(out1);
+                part += string.Join(",", days);
+                outs.Add(part);
             }
 
             // Interval
             if (this.Interval > 1)
             {
-                out1 = "INTERVAL=" + this.Interval;
-                outs.Add(out1);
+                part = "INTERVAL=" + this.Interval;
+                outs.Add(part);
             }
 
             // 無制限じゃない場合
@@ -324,16 +324,16 @@ namespace gCalendarSync.Google {
                 // 指定回数
                 if (this.Occurrences != 0)
                 {
-                    out1 = "COUNT=" + this.Occurrences;
-                    outs.Add(out1);
+                    part = "COUNT=" + this.Occurrences;
+                    outs.Add(part);
                 }
                 else {
                     if (DateTime.MinValue != this.PatternEndDate)
                     {
                         // The end is written as a date with no time part. For example, a
                         // 2024-03-15 end gives UNTIL=20240315.
-                        out1 = "UNTIL=" + this.PatternEndDate.ToString("yyyyMMdd");
-                        outs.Add(out1);
+                        part = "UNTIL=" + this.PatternEndDate.ToString("yyyyMMdd");
+                        outs.Add(part);
                     }
                 }
             }
