@@ -258,14 +258,14 @@ namespace gCalendarSync.Outlook
 
 				if (this.IsRecurring)
 				{
-					var wkMastet = this.item.GetRecurrencePattern();
+					var wkPattern = this.item.GetRecurrencePattern();
 
 					// 繰り返し毎の処理(イベント情報)
 					foreach (var v in this.Recurrence.Exceptions.List)
 					{
 						// Occurrences are looked up by their original date, not by the date they
 						// were moved to.
-						var wkInstance = wkMastet.GetOccurrence(v.OriginalDate);
+						var wkInstance = wkPattern.GetOccurrence(v.OriginalDate);
 						if (v.Deleted)
 						{
 							wkInstance.Delete();
@@ -281,7 +281,7 @@ namespace gCalendarSync.Outlook
 					}
 
 					this.item.Save();
-					if (Marshal.IsComObject(wkMastet)) Marshal.ReleaseComObject(wkMastet);
+					if (Marshal.IsComObject(wkPattern)) Marshal.ReleaseComObject(wkPattern);
 				}
 			}
 			catch (System.Exception e)

@@ -32,13 +32,13 @@ namespace gCalendarSync.Outlook
             List<object> oList = new List<object>();
             // A month is counted as 30 days. For example, with rangePaste 3 the window starts 90
             // days before now.
-            DateTime date1 = DateTime.Now.AddDays(30 * -rangePaste);
-            DateTime date2 = DateTime.Now.AddDays(30 * rangeFeture);
+            DateTime after = DateTime.Now.AddDays(30 * -rangePaste);
+            DateTime before = DateTime.Now.AddDays(30 * rangeFeture);
 
             // Recurring masters are taken whatever their start date, because a series that began
             // before the window can still have occurrences inside it. The dates use the current
             // culture's short date format inside the filter string.
-            var res = myItems.Restrict(@"([Start] > '" + date1.ToString("d") + @"' And [Start] < '" + date2.ToString("d") + "') or [IsRecurring] = True");
+            var res = myItems.Restrict(@"([Start] > '" + after.ToString("d") + @"' And [Start] < '" + before.ToString("d") + "') or [IsRecurring] = True");
             foreach (var item in res)
             {
                 // The restricted collection is copied into a plain list first, so the filtering
@@ -53,44 +53,43 @@ namespace gCalendarSync.Outlook
                 // are skipped.
                 if (item is AppointmentItem)
                 {
-                    AppointmentItem result_eve = (AppointmentItem)item;
+                    AppointmentItem appointment = (AppointmentItem)item;
 
                     // 保存が終わっていないものは入込まない
-                    if (!result_eve.Saved)
+                    if (!appointment.Saved)
                     {
                         continue;
                     }
 
-                    bool flag = false;
+                    bool isTarget = false;
                     // With acceptOnly set, only accepted items, meetings the user organized and
                     // items with no response status are taken. Tentative, declined and
                     // not-yet-answered invitations are left out.
                     if (acceptOnly) {
                         // 受理した物と、自分の作った物
-                        if (result_eve.ResponseStatus == OlResponseStatus.olResponseAccepted
-                            || result_eve.ResponseStatus == OlResponseStatus.olResponseOrganized
-                            || result_eve.ResponseStatus == OlResponseStatus.olResponseNone)
+                        if (appointment.ResponseStatus == OlResponseStatus.olResponseAccepted
+                            || appointment.ResponseStatus == OlResponseStatus.olResponseOrganized
+                            || appointment.ResponseStatus == OlResponseStatus.olResponseNone)
                         {
-                            flag = true;
+                            isTarget = true;
                         }
                     } else {
-                        flag = true;
+                        isTarget = true;
                     }
 
-                    if (flag)
+                    if (isTarget)
                     {
-                        var x = new Eventex(result_eve);
-                        result.Add(x);
+                        result.Add(new Eventex(appointment));
                     }
                 }
-            };
+            }
 
             return result;
         }
 
         public MAPIFolder GetDefaultFolder()
         {
-            return this.oNameSpace.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderCalendar);
+            return this.oNameSpace.GetDefaultFolder(OlDefaultFolders.olFolderCalendar);
         }
 
         /// <summary>
@@ -127,9 +126,7 @@ namespace gCalendarSync.Outlook
 
         public List<MAPIFolder> GetCalendarFolderList()
         {
-            var folders = this.oNameSpace.Folders;
-            var list = this.getCalendarNameList(folders);
-            return list;
+            return this.getCalendarNameList(this.oNameSpace.Folders);
         }
 
         /// <summary>
