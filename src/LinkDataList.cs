@@ -19,7 +19,7 @@ namespace gCalendarSync
         {
             if (this.Any(a => (a.GoogleId == gItem.EntryID)))
             {
-                throw new ApplicationException(string.Format("Duplicate Google item Id = {0}, subject = {1}", gItem.EntryID, gItem. Subject));
+                throw new ApplicationException(string.Format("Duplicate Google item Id = {0}, subject = {1}", gItem.EntryID, gItem.Subject));
             }
             if (this.Any(a => (a.OutlookId == oItem.EntryID)))
             {

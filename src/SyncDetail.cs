@@ -158,8 +158,8 @@ namespace gCalendarSync {
             logger.Info("Sync Start (LinkDataList)");
             // Links are walked over a copy, because the loop removes and re-adds entries in
             // LinkDataList itself.
-            var tmp = this.LinkDataList.DeepCopy();
-            foreach (var link in tmp)
+            var links = this.LinkDataList.DeepCopy();
+            foreach (var link in links)
             {
                 Outlook.Eventex oItem = null;
                 try
@@ -288,7 +288,7 @@ namespace gCalendarSync {
                 {
                     result = true;
 
-                    logger.Info(string.Format("Sync error was occured from LinkDataList."), e);
+                    logger.Info("Sync error was occured from LinkDataList.", e);
                     // The failed link's items are kept out of the loops below, which would copy
                     // them as new items.
                     GelementList.RemoveAll(x => x.EntryID == link.GoogleId);
@@ -330,7 +330,7 @@ namespace gCalendarSync {
                 {
                     result = true;
 
-                    logger.Info(string.Format("Sync error was occured from Google."), e);
+                    logger.Info("Sync error was occured from Google.", e);
 
                     // 次のgitemへ進む
                     continue;
@@ -348,8 +348,8 @@ namespace gCalendarSync {
                         case SyncWays.Both:
                             logger.Info(string.Format("OutlookEvent:{0}, Action:{1}", oitem.Subject, "Add Google"));
 
-                            var Gitem = Google.Eventex.CreateItem(oitem, calendar);
-                            LinkDataList.Add(Gitem, oitem);
+                            var gItem = Google.Eventex.CreateItem(oitem, calendar);
+                            LinkDataList.Add(gItem, oitem);
                             break;
 
                         case SyncWays.GtoO:
@@ -366,7 +366,7 @@ namespace gCalendarSync {
                 {
                     result = true;
 
-                    logger.Info(string.Format("Sync error was occured from Outlook."), e);
+                    logger.Info("Sync error was occured from Outlook.", e);
                     oitem.Dispose();
 
                     // 次のoitemへ進む

@@ -12,7 +12,7 @@ namespace gCalendarSync
     {
         private Google.Google google = Google.Google.GetInstance();
         private Outlook.Outlook outlook = Outlook.Outlook.GetInstance();
-        private LinkDataList linkDateList;
+        private LinkDataList linkDataList;
 
         public  SyncDetailControl(SyncDetail syncDetail, List<CalendarListEntry> gCalList, List<Microsoft.Office.Interop.Outlook.MAPIFolder> oCalList)
         {
@@ -33,7 +33,7 @@ namespace gCalendarSync
             if (syncDetail.RangeFeture > numRangeFeture.Maximum) syncDetail.RangeFeture = (int)numRangeFeture.Maximum;
             numRangeFeture.Value = syncDetail.RangeFeture;
             this.chkAcceptedOnly.Checked = syncDetail.AcceptedOnly;
-            this.linkDateList = syncDetail.LinkDataList;
+            this.linkDataList = syncDetail.LinkDataList;
             lblSyncCount.Text = string.Format(LibGoogleTool.Properties.Resources.msg_LabelSyncCount, syncDetail.LinkDataList.Count);
         }
 
@@ -76,7 +76,7 @@ namespace gCalendarSync
             result.RangePaste = (int)this.numRangePaste.Value;
             result.RangeFeture = (int)this.numRangeFeture.Value;
             result.AcceptedOnly = this.chkAcceptedOnly.Checked;
-            result.LinkDataList = this.linkDateList;
+            result.LinkDataList = this.linkDataList;
             return result;
         }
 
@@ -105,11 +105,11 @@ namespace gCalendarSync
         /// The exception is rethrown only to dispatch on its type. Types other than the four label
         /// errors are swallowed here with no marker shown.
         /// </summary>
-        public void SetError(Exception exeption)
+        public void SetError(Exception exception)
         {
             try
             {
-                throw exeption;
+                throw exception;
             }
             catch (GoogleLabelNotFoundException ex)
             {

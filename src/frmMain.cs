@@ -85,7 +85,7 @@ namespace gCalendarSync
             this.dicIcon.Add(IconType.Error, Properties.Resources.gCalendarSyncError);
 
             // 初回起動フラグ
-            bool makeGoogleLabeFlag = false;
+            bool makeGoogleLabelFlag = false;
             // 初回起動時
             if (LibGoogleTool.Properties.Settings.Default.FirstTime) {
                 // バージョンアップ発生時
@@ -108,7 +108,7 @@ namespace gCalendarSync
 
                     // Only a genuine first install checks for the calendar label and creates it if
                     // missing.
-                    makeGoogleLabeFlag = true;
+                    makeGoogleLabelFlag = true;
                 }
             }
 
@@ -130,23 +130,23 @@ namespace gCalendarSync
             using (frmNetWait waitForm = new frmNetWait(this.Icon)) {
                 try {
                     waitForm.Execute(() => {
-                        var mySingleton = SingletonBase<Google.Google>.GetInstance();
+                        var google = SingletonBase<Google.Google>.GetInstance();
                         try {
                             // Google接続処理
-                            mySingleton.Authorize();
+                            google.Authorize();
                         } catch (Exception) {
                             Environment.Exit(-1);
                         }
 
                         // Only GetCalendarId's not-found exception leads to creating the label;
                         // any other error reaches the outer catch and exits.
-                        if (makeGoogleLabeFlag) {
+                        if (makeGoogleLabelFlag) {
                             try {
                                 // ラベルの存在をチェック
-                                mySingleton.GetCalendarId(Properties.Settings.Default.cmbGoogleCalendarLabelText);
+                                google.GetCalendarId(Properties.Settings.Default.cmbGoogleCalendarLabelText);
                             } catch (GoogleLabelNotFoundException) {
                                 // ラベルが無い場合はラベルを作成する
-                                mySingleton.MakeCalendarLabel(Properties.Settings.Default.cmbGoogleCalendarLabelText);
+                                google.MakeCalendarLabel(Properties.Settings.Default.cmbGoogleCalendarLabelText);
                             }
                         }
                     });
@@ -306,10 +306,10 @@ namespace gCalendarSync
         /// <param name="e">ハンドラのデータ</param>
         private void lauunchGoogleToDoWebsiteToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var mySingleton = SingletonBase<Google.Google>.GetInstance();
+            var google = SingletonBase<Google.Google>.GetInstance();
 
             // Google ToDo のURLを開く
-            System.Diagnostics.Process.Start(mySingleton.GetUrl());
+            System.Diagnostics.Process.Start(google.GetUrl());
         }
 
         /// <summary>
@@ -426,7 +426,7 @@ namespace gCalendarSync
                             // アイコンを同期中に変更
                             this.notifyIcon1.Icon = dicIcon[IconType.Sync];
 
-                            List<SyncDetail> List = new List<SyncDetail>();
+                            List<SyncDetail> details = new List<SyncDetail>();
                             // A null SyncDetails throws here, and the catch below shows the error
                             // icon.
                             foreach (SyncDetail detail in Properties.Settings.Default.SyncDetails) {
@@ -434,17 +434,17 @@ namespace gCalendarSync
                                     // A missing calendar or label on either side is ignored, so
                                     // the remaining details still sync; any other exception stops
                                     // the pass and skips the save below.
-                                    var result = detail.Sync();
+                                    detail.Sync();
                                 } catch (GoogleLabelNotFoundException) {
                                 } catch (OtulookLabelNotFoundException) {
                                 } finally {
                                     // 詳細情報をリストに格納する
-                                    List.Add(detail);
+                                    details.Add(detail);
                                 }
                             }
 
                             // 詳細情報を設定に格納する
-                            Properties.Settings.Default.SyncDetails = List;
+                            Properties.Settings.Default.SyncDetails = details;
                             // The details are saved after every pass, so state left by Sync
                             // persists across restarts.
                             Properties.Settings.Default.Save();

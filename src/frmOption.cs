@@ -65,27 +65,27 @@ namespace gCalendarSync
                         this.tab.SelectedTab = wkTab;
                         return;
                     }
-                    var gSyncDetail = wkTab.SyncCont.GetData();
+                    var wkSyncDetail = wkTab.SyncCont.GetData();
 
                     // Exact string match on the label. The earlier tab keeps the label and the
                     // later tab gets the error.
-                    if (wkGLabels.Contains(gSyncDetail.GoogleLabel))
+                    if (wkGLabels.Contains(wkSyncDetail.GoogleLabel))
                     {
-                        wkTab.SyncCont.SetError(new GoogleLabelDuplicatedException(gSyncDetail.GoogleLabel));
+                        wkTab.SyncCont.SetError(new GoogleLabelDuplicatedException(wkSyncDetail.GoogleLabel));
                         this.tab.SelectedTab = wkTab;
                         return;
                     }
-                    wkGLabels.Add(gSyncDetail.GoogleLabel);
+                    wkGLabels.Add(wkSyncDetail.GoogleLabel);
 
-                    if (wkOLabels.Contains(gSyncDetail.OutlookLabel))
+                    if (wkOLabels.Contains(wkSyncDetail.OutlookLabel))
                     {
-                        wkTab.SyncCont.SetError(new OtulookLabelDuplicatedException(gSyncDetail.OutlookLabel));
+                        wkTab.SyncCont.SetError(new OtulookLabelDuplicatedException(wkSyncDetail.OutlookLabel));
                         this.tab.SelectedTab = wkTab;
                         return;
                     }
-                    wkOLabels.Add(gSyncDetail.OutlookLabel);
+                    wkOLabels.Add(wkSyncDetail.OutlookLabel);
                     
-                    wkSyncDetails.Add(gSyncDetail);
+                    wkSyncDetails.Add(wkSyncDetail);
                 }
 
                 // 変更したかをチェックする
@@ -94,17 +94,17 @@ namespace gCalendarSync
                     // Pairs are matched by position, so deleting a middle tab shifts later tabs
                     // and can make them count as changed. Tabs beyond the saved count are new and
                     // get no prompt.
-                    foreach (var v in wkSyncDetails.Select((d, i) => new { v = d, i }))
+                    foreach (var pair in wkSyncDetails.Select((d, i) => new { detail = d, index = i }))
                     {
-                        if (Properties.Settings.Default.SyncDetails.Count > v.i)
+                        if (Properties.Settings.Default.SyncDetails.Count > pair.index)
                         {
-                            var before = Properties.Settings.Default.SyncDetails[v.i];
+                            var before = Properties.Settings.Default.SyncDetails[pair.index];
                             var beforeLabel = string.Format("{0}-{1}", before.GoogleLabel, before.OutlookLabel);
-                            var afterLabel = string.Format("{0}-{1}", v.v.GoogleLabel, v.v.OutlookLabel);
+                            var afterLabel = string.Format("{0}-{1}", pair.detail.GoogleLabel, pair.detail.OutlookLabel);
 
                             // Only a changed pair that already has links prompts. A pair that has
                             // never synced is renamed silently.
-                            if (beforeLabel != afterLabel && v.v.LinkDataList != null && v.v.LinkDataList.Count > 0)
+                            if (beforeLabel != afterLabel && pair.detail.LinkDataList != null && pair.detail.LinkDataList.Count > 0)
                             {
                                 // ラベルが変更されているかつ、既に同期済みの場合
                                 var result = MessageBox.Show(string.Format(LibGoogleTool.Properties.Resources.msg_ChangeLabel, beforeLabel, afterLabel),
@@ -116,7 +116,7 @@ namespace gCalendarSync
                                 if (result == DialogResult.Yes)
                                 {
                                     // 同期情報をクリアする
-                                    v.v.LinkDataList = new LinkDataList();
+                                    pair.detail.LinkDataList = new LinkDataList();
                                 }
                                 else
                                 {
@@ -174,8 +174,7 @@ namespace gCalendarSync
 			{
 				try
 				{
-					var myProject = Google.Google.GetInstance();
-					myProject.ReAuthorize();
+					Google.Google.GetInstance().ReAuthorize();
 
                     // 同期情報をクリアする
                     Properties.Settings.Default.SyncDetails = null;
