@@ -220,8 +220,8 @@ namespace gCalendarSync.Google
 
                 // Every stored occurrence override of an existing event, on every page of the
                 // list, is deleted so the exceptions below can be written again from scratch; a
-                // new event has none.
-                var list = Google.ExecuteAllPages(Google.Service.Events.List(cal.Id)).Items.Where(a => (!isNewItem && a.RecurringEventId == this.EntryID));
+                // new event has none, so no list is read for it.
+                var list = isNewItem ? Enumerable.Empty<Event>() : Google.ExecuteAllPages(Google.Service.Events.List(cal.Id)).Items.Where(a => (a.RecurringEventId == this.EntryID));
                 foreach (var a in list)
                 {
                     Google.Service.Events.Delete(cal.Id, a.Id).Execute();
